@@ -132,6 +132,7 @@ public class BondSelect : MonoBehaviour
 	public void Load()
 	{
 		ShowGame();
+		BondGame.Instance.Open(levelIndex);
 	}
 
 }
