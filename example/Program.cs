@@ -1,6 +1,6 @@
 // The start: plays the Unity host's part for the scripts in src/. It builds the scene as the inspector
-// would, sends Awake and Start, then runs one typed command a line (frames, clicks, the scripts' buttons)
-// and prints the screen after each.
+// would, sends Awake, Start and the first frame, then runs one typed command a line (frames, clicks, the
+// scripts' buttons) and prints the screen after each.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -26,6 +26,14 @@ static class Program
 		{
 			obj.SendMessage(method);
 		}
+	}
+
+	// One frame at 30 a second.
+	static void Frame()
+	{
+		Time.frameCount++;
+		Time.deltaTime = Time.timeScale / 30;
+		SendToAll("Update");
 	}
 
 	static float Number(string text)
@@ -74,9 +82,15 @@ static class Program
 		{
 			Application.grantedAuthorizations.Add(UserAuthorization.WebCam);
 		}
+		if (args.Contains("--no-camera"))
+		{
+			WebCamTexture.devices = new WebCamDevice[0];
+		}
 
 		SendToAll("Awake");
 		SendToAll("Start");
+		// The engine's first frame comes before the user can type.
+		Frame();
 		Print(texture);
 
 		string line;
@@ -103,11 +117,9 @@ static class Program
 					case "first": game.SelectTypeFirst(); break;
 					case "second": game.SelectTypeSecond(); break;
 					case "wait":
-						// Frames at 30 a second.
 						for (int frame = 0; frame < Math.Round(Number(words[1]) * 30); frame++)
 						{
-							Time.deltaTime = Time.timeScale / 30;
-							SendToAll("Update");
+							Frame();
 						}
 						break;
 					case "url": link.SendMessage("OnClick"); break;

@@ -134,6 +134,11 @@ public class BondAudioPlayer : MonoBehaviour {
 	
 	void CreateLoopObject(AudioClip clip, string postfix)
 	{
+		// A postfix already in use keeps its loop, as the shared source does.
+		if(loopObjectsList.ContainsKey(postfix))
+		{
+			return;
+		}
 		GameObject obj = new GameObject();
 		obj.transform.parent = this.transform;
 		obj.AddComponent<AudioSource>();
@@ -142,7 +147,6 @@ public class BondAudioPlayer : MonoBehaviour {
 		obj.GetComponent<AudioSource>().loop = true;
 		obj.GetComponent<AudioSource>().Play();
 		
-		// A postfix already in use makes Add throw after the object was created.
 		loopObjectsList.Add(postfix,obj);
 	}
 	

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class WebCamHandler : MonoBehaviour 
 {
@@ -31,17 +32,21 @@ public class WebCamHandler : MonoBehaviour
 	}
 	
 	// Use this for initialization
-	void Start () 
+	IEnumerator Start () 
 	{
-		// The request is not waited on, so the check below sees only permission already held.
-		Application.RequestUserAuthorization(UserAuthorization.WebCam);
+		// The check below waits for the user's answer to the request.
+		yield return Application.RequestUserAuthorization(UserAuthorization.WebCam);
 		
 		if (Application.HasUserAuthorization(UserAuthorization.WebCam))
 		{
 			//получаем список всех камер телефона
 			devices = WebCamTexture.devices;
 			
-			// Needs at least one camera and always takes the first.
+			// Takes the first camera; with none there is nothing to start.
+			if(devices.Length == 0)
+			{
+				yield break;
+			}
 			deviceName = devices[0].name;
 			
 			//задаем параметры текстуры

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine, which is not rebuilt here: only the members that src/ and example/ call,
 // keeping plain state. Nothing is drawn or heard; sounds and URLs are written to the console.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -70,14 +71,23 @@ namespace UnityEngine
 			return components.OfType<T>().FirstOrDefault();
 		}
 
-		// Calls the method, public or not, on each component that has it, as the engine does.
+		// Calls the method, public or not, on each component that has it, as the engine does. A method that
+		// yields, such as Start, runs as a coroutine; coroutines go on after each Update.
 		public void SendMessage(string methodName, object value = null)
 		{
 			foreach (Component component in components.ToArray())
 			{
 				MethodInfo method = component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				object[] args = method?.GetParameters().Length > 0 ? new[] { value } : null;
-				method?.Invoke(component, BindingFlags.DoNotWrapExceptions, null, args, null);
+				object result = method?.Invoke(component, BindingFlags.DoNotWrapExceptions, null, args, null);
+				if (result is IEnumerator routine)
+				{
+					((MonoBehaviour)component).StartCoroutine(routine);
+				}
+				else if (methodName == "Update")
+				{
+					(component as MonoBehaviour)?.ResumeCoroutines();
+				}
 			}
 		}
 	}
@@ -95,6 +105,23 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Component
 	{
+		readonly List<IEnumerator> coroutines = new List<IEnumerator>();
+
+		// Runs the routine up to its first yield.
+		internal void StartCoroutine(IEnumerator routine)
+		{
+			if (routine.MoveNext())
+			{
+				coroutines.Add(routine);
+			}
+		}
+
+		// A routine waiting on an unfinished AsyncOperation stays where it is; the others run on to their
+		// next yield, and those that end are dropped.
+		internal void ResumeCoroutines()
+		{
+			coroutines.RemoveAll(routine => !(routine.Current is AsyncOperation operation && !operation.isDone) && !routine.MoveNext());
+		}
 	}
 
 	public class Transform : Component
@@ -191,6 +218,7 @@ namespace UnityEngine
 	{
 		// Set by the host's frame loop.
 		public static float deltaTime;
+		public static int frameCount;
 		public static float timeScale = 1;
 	}
 
@@ -221,22 +249,33 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		// What the user has allowed; the host or a test fills it, a request grants nothing by itself.
+		// What the user allows when asked; the host or a test fills it. Each request asks anew, and nothing
+		// is held until its answer comes, a frame later.
 		public static readonly HashSet<UserAuthorization> grantedAuthorizations = new HashSet<UserAuthorization>();
+		static readonly Dictionary<UserAuthorization, AsyncOperation> requests = new Dictionary<UserAuthorization, AsyncOperation>();
 
 		public static void OpenURL(string url)
 		{
 			Console.WriteLine("OpenURL: " + url);
 		}
 
-		public static void RequestUserAuthorization(UserAuthorization mode)
+		public static AsyncOperation RequestUserAuthorization(UserAuthorization mode)
 		{
+			return requests[mode] = new AsyncOperation();
 		}
 
 		public static bool HasUserAuthorization(UserAuthorization mode)
 		{
-			return grantedAuthorizations.Contains(mode);
+			return grantedAuthorizations.Contains(mode) && requests.TryGetValue(mode, out AsyncOperation request) && request.isDone;
 		}
+	}
+
+	// Done from the frame after the one it began in.
+	public class AsyncOperation
+	{
+		readonly int frame = Time.frameCount;
+
+		public bool isDone => Time.frameCount > frame;
 	}
 
 	public class Texture : Object
@@ -259,8 +298,8 @@ namespace UnityEngine
 
 	public class WebCamTexture : Texture
 	{
-		// This machine has no camera: one stand-in is listed.
-		public static WebCamDevice[] devices => new[] { new WebCamDevice { name = "stand-in camera" } };
+		// This machine has no camera: one stand-in is listed, or none where the host or a test says so.
+		public static WebCamDevice[] devices { get; set; } = { new WebCamDevice { name = "stand-in camera" } };
 
 		public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
 		{

@@ -298,6 +298,9 @@ public class JobTests
 		view.AddComponent<WebCamHandler>();
 		view.SendMessage("Awake");
 		view.SendMessage("Start");
+		// The user's answer to the permission request comes with the next frame.
+		Time.frameCount++;
+		view.SendMessage("Update");
 		return texture;
 	}
 
@@ -314,11 +317,22 @@ public class JobTests
 	}
 
 	[Fact]
-	public void CameraStaysOffWithoutPermission()
+	public void CameraStaysOffWithoutPermissionOrCamera()
 	{
 		UITexture texture = CameraView(false);
 		Assert.Null(texture.mainTexture);
 		Assert.Null(texture.material.mainTexture);
 		WebCamHandler.Instance.StopWebCam();
+
+		WebCamDevice[] cameras = WebCamTexture.devices;
+		WebCamTexture.devices = new WebCamDevice[0];
+		try
+		{
+			Assert.Null(CameraView(true).mainTexture);
+		}
+		finally
+		{
+			WebCamTexture.devices = cameras;
+		}
 	}
 }
